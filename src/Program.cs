@@ -1,0 +1,24 @@
+using System;
+using System.Media;
+using System.Windows.Forms;
+
+namespace Scoreman
+{
+    /// <summary>
+    /// Windows Forms needs the STA thread the attribute gives Main.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+			Application.EnableVisualStyles();
+			// Must run before any window is created, or Windows Forms throws.
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new Form1());
+        }
+    }
+}
