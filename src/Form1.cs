@@ -206,7 +206,7 @@ namespace Scoreman
             {
                 // Any failure of the update check, such as no network, is swallowed so startup
                 // continues.
-                if (updater.CheckVersion("https://updates.example/scoreman/version", version).Item1)
+                if (updater.CheckVersion(settings.UpdateUrl, version).Item1)
                 {
                     titleLabel.Text = "Scoreman" + " (Build 7)" + " New Build Available";
                 }
