@@ -20,7 +20,7 @@ namespace Scoreman
 
         private static Panel GenerateConfigPanel(Settings settings)
         {
-            var panel = new Panel { Name = "configPanel", Size = new Size(300, 330) };
+            var panel = new Panel { Name = "configPanel", Size = new Size(300, 290) };
 
             // One check box a switch, named after the setting it holds.
             int y = 0;
@@ -52,6 +52,8 @@ namespace Scoreman
             {
                 Name = "MaxGamesNumericUpDown",
                 Value = settings.MaxGames,
+                BackColor = Color.FromArgb(31, 30, 31),
+                ForeColor = Color.Silver,
                 Location = new Point(150, y),
                 Width = 60
             });
