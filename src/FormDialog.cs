@@ -129,10 +129,5 @@ namespace Scoreman
         {
             get { return listBox.SelectedItem == null ? null : listBox.SelectedItem.ToString(); }
         }
-
-        protected override bool Accept()
-        {
-            return SelectedItem != null;
-        }
     }
 }
