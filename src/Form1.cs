@@ -113,9 +113,10 @@ namespace Scoreman
         // Multi-game matches need lots of info stored
         void PopulateSeries()
         {
-            // Series data is built only when both the settings and the game pack allow it. Each
-            // game starts empty, and a MaxGames of 0 leaves an empty list.
-            if (settings.SeriesEnabled && settings.GamePack.SeriesEnabled)
+            // Series data is built whenever the game pack has series, because the map row shows
+            // its active game even with Series off in the settings. Each game starts empty, and a
+            // MaxGames of 0 leaves an empty list.
+            if (settings.GamePack.SeriesEnabled)
             {
                 match.Series = new List<GameInfo>();
 
@@ -330,6 +331,10 @@ namespace Scoreman
         // Load image async
         void LoadImage(string filePath, PictureBox target)
         {
+            // A box whose section is not in the layout (off, or turned on since it was built) is
+            // left alone.
+            if (target == null)
+                return;
             // Any missing image, whether a logo, character or map, falls back to the default team
             // logo.
             if (!File.Exists(filePath))
@@ -342,6 +347,9 @@ namespace Scoreman
         // Show roster
         void DisplayRoster(Label label, Team team)
         {
+            // A label whose section is not in the layout is left alone.
+            if (label == null)
+                return;
             // Clears the previous roster first. A team with no main roster leaves the label empty.
             // Each name ends with a newline, e.g. two players give "P1\nP2\n".
             label.ResetText();
@@ -395,9 +403,11 @@ namespace Scoreman
             foreach (string var in settings.CustomFields)
             {
                 // Each custom field needs a TextBox named field + "CustomTextBox", e.g. field
-                // "caster" uses "casterCustomTextBox" and writes output/custom/caster.txt.
+                // "caster" uses "casterCustomTextBox" and writes output/custom/caster.txt. A field
+                // with no box in the layout (Custom off, or added since it was built) is skipped.
                 TextBox textBox = (TextBox)this.Controls.Find(var + "CustomTextBox", true).FirstOrDefault();
-                OutputFiles.OutputText(textBox.Text, "output/custom/" + var + ".txt");
+                if (textBox != null)
+                    OutputFiles.OutputText(textBox.Text, "output/custom/" + var + ".txt");
             }
             GreenOutputButton();
         }
@@ -655,13 +665,16 @@ namespace Scoreman
                 sideALabel.Text = "Team A";
                 sideBLabel.Text = "Team B";
                 AddMapScoreboardHandlers();
-                if (settings.SeriesEnabled)
+                // The tiles hold the map row's active game, so they are built for every series
+                // pack; with Series off they and the Series button stay hidden.
+                if (settings.GamePack.SeriesEnabled)
                 {
                     FlowLayoutPanel seriesPanel = SeriesPanel.Create(settings);
                     seriesPanel.Location = new Point(563, 39);
+                    seriesPanel.Visible = settings.SeriesEnabled;
                     Controls.Add(seriesPanel);
                     AddSeriesHandlers();
-                    seriesButton.Visible = true;
+                    seriesButton.Visible = settings.SeriesEnabled;
                 }
                 // Highlights game 0 and syncs the map labels. This indexes match.Series, so
                 // PopulateSeries must already have filled it.
@@ -748,7 +761,7 @@ namespace Scoreman
 
                 if (match.Series[match.ActiveGame].Map != null && settings.PreviewEnabled)
                     LoadImage("games/" + settings.GamePack.Name + "/map_images/" + match.Series[match.ActiveGame].Map.Name + ".png", mapPictureBox);
-                else if (settings.PreviewEnabled)
+                else if (settings.PreviewEnabled && mapPictureBox != null)
                     mapPictureBox.Image = null;
             };
             Label mapScoreALabel = (Label)this.Controls.Find("mapScoreALabel", true).FirstOrDefault();

@@ -141,6 +141,33 @@ namespace Scoreman.Tests
         }
 
         [Fact]
+        public void TeamAndMapJobsRunWithRostersCustomTextAndSeriesOff()
+        {
+            EditSettings(s => { s["RosterEnabled"] = false; s["CustomTextEnabled"] = false; s["SeriesEnabled"] = false; });
+            Start();
+            Assert.False(Find<Button>("seriesButton").Visible);
+            Assert.False(Find<FlowLayoutPanel>("seriesPanel").Visible);
+            Pick<FormEditTeam>("fal");
+            Click(Find<Label>("sideALabel"), MouseButtons.Right);
+            Pick<FormEditTeam>("har");
+            Click(Find<Label>("sideBLabel"), MouseButtons.Right);
+            Find<Button>("swapButton").PerformClick();
+            Pick<FormEditMap>("dor");
+            Click(Find<Label>("mapLabel"), MouseButtons.Right);
+            Find<Button>("mapScoreAPlus").PerformClick();
+
+            Find<Button>("outputButton").PerformClick();
+
+            Assert.Equal("Harbor", Output("output/TeamA.txt"));
+            Assert.Equal("Dorado", Output("output/Map.txt"));
+            Assert.Equal("1", Output("output/MapScoreA.txt"));
+            Assert.Empty(Directory.GetFiles("output/custom"));
+            Find<Button>("clearButton").PerformClick();
+            Assert.Equal("Team A", Find<Label>("sideALabel").Text);
+            Assert.Equal("0", Output("output/MapScoreA.txt"));
+        }
+
+        [Fact]
         public void ClearResetsTheMatch()
         {
             Start();

@@ -62,6 +62,37 @@ namespace Scoreman.Tests
         }
 
         [Fact]
+        public void SectionsTickedOnInSettingsAreLeftAloneUntilTheNextClear()
+        {
+            EditSettings(s => { s["PreviewEnabled"] = false; s["RosterEnabled"] = false; });
+            Start();
+            OnDialog<FormConfig>(dialog =>
+            {
+                ((CheckBox)dialog.Controls.Find("PreviewEnabledCheckBox", true)[0]).Checked = true;
+                ((CheckBox)dialog.Controls.Find("RosterEnabledCheckBox", true)[0]).Checked = true;
+                dialog.Controls.Find("CustomFieldsTextBox", true)[0].Text = "Event, Host";
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+            Find<Button>("settingsButton").PerformClick();
+
+            Pick<FormEditTeam>("fal");
+            Click(Find<Label>("sideALabel"), MouseButtons.Right);
+            Pick<FormEditMap>("dor");
+            Click(Find<Label>("mapLabel"), MouseButtons.Right);
+            // A game with no map clears the map preview, which is not built yet.
+            Click(Find<Panel>("game1Panel"));
+            Find<Button>("outputButton").PerformClick();
+
+            Assert.Equal("Falcons", Output("output/TeamA.txt"));
+            Assert.Equal("Dorado", Output("output/series/Game1Map.txt"));
+            Assert.Equal("Event", Output("output/custom/Event.txt"));
+            Assert.False(File.Exists("output/custom/Host.txt"));
+            Find<Button>("clearButton").PerformClick();
+            Assert.NotNull(Find<Label>("rosterALabel"));
+            Assert.NotNull(Find<PictureBox>("mapPictureBox"));
+        }
+
+        [Fact]
         public void CancelledSettingsWriteNothing()
         {
             Start();
