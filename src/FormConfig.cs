@@ -52,6 +52,8 @@ namespace Scoreman
             {
                 Name = "MaxGamesNumericUpDown",
                 Value = settings.MaxGames,
+                // Set after Value, which it raises to 1: a map pack's map row needs one game.
+                Minimum = 1,
                 BackColor = Color.FromArgb(31, 30, 31),
                 ForeColor = Color.Silver,
                 Location = new Point(150, y),
