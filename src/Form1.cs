@@ -148,12 +148,11 @@ namespace Scoreman
             // the writer time before the file is copied and read.
             Thread.Sleep(1000);
             // The copy is named after the third space-separated token of the file name, e.g.
-            // "Replay 01 clip.mkv" becomes "clip.mkv". A name with fewer than three tokens throws
-            // here.
-            string destFileName = e.Name.Split(' ')[2];
-            // There is no overwrite flag, so a replay whose third token matches an earlier copy
-            // throws instead of replacing it.
-            File.Copy(e.FullPath, "input/replays/" + destFileName);
+            // "Replay 01 clip.mkv" becomes "clip.mkv". A name with fewer than three tokens keeps
+            // its whole name.
+            string destFileName = e.Name.Split(' ').Skip(2).FirstOrDefault() ?? e.Name;
+            // A replay whose third token matches an earlier copy replaces it.
+            File.Copy(e.FullPath, "input/replays/" + destFileName, true);
 
             // Every new replay overwrites this one scratch copy, and only its first frame is read
             // for the thumbnail.

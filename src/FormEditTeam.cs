@@ -44,6 +44,9 @@ namespace Scoreman
 
         private void LoadTeamLogo()
         {
+            // Clearing the list for a new search leaves no selection, and so no logo to load.
+            if (searchListBox.SelectedItem == null)
+                return;
             // The path is relative to the working directory.
             var path = "input/team_logos/" + searchListBox.SelectedItem.ToString() + ".png";
 
@@ -60,6 +63,8 @@ namespace Scoreman
             Bitmap temp = new Bitmap(path);
             Bitmap bmp = new Bitmap(temp);
             temp.Dispose();
+            if (teamLogoPictureBox.Image != null)
+                teamLogoPictureBox.Image.Dispose();
             teamLogoPictureBox.Image = bmp;
         }
 
@@ -91,6 +96,12 @@ namespace Scoreman
 
         private void AcceptButton_Click(object sender, EventArgs e)
         {
+            // With no team selected nothing is accepted
+            if (searchListBox.SelectedItem == null)
+            {
+                DialogResult = DialogResult.None;
+                return;
+            }
             // Get the selected team from listbox
             // Then save it to property
             SelectedTeam = teamList.Find(i => i.Name == searchListBox.SelectedItem.ToString());

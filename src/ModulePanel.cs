@@ -305,9 +305,9 @@ namespace Scoreman
             Button button = (Button)sender;
             Panel ModulePanel = (Panel)button.Parent;
 
-            // Anything taller than 30 counts as expanded. The current height is saved in the
-            // button's Tag so the expand branch can restore it.
-            if (ModulePanel.Height > 30)
+            // Anything taller than the collapsed 24 counts as expanded. The current height is saved
+            // in the button's Tag so the expand branch can restore it.
+            if (ModulePanel.Height > 24)
             {
                 button.Tag = ModulePanel.Height.ToString();
                 ModulePanel.Height = 24;

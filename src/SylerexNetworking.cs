@@ -6,16 +6,16 @@ public class SylerexNetworking
     {
         public Tuple<bool, string> CheckVersion(string url, string current_version)
         {
-            System.Net.WebClient client = new System.Net.WebClient();
             bool update_available;
 
-            var response = client.DownloadString(url);
-            // Only "\n" is stripped, so a trailing newline in the version text does not break the
-            // comparison.
-            response = response.Replace("\n", string.Empty);
+            string response;
+            using (System.Net.WebClient client = new System.Net.WebClient())
+                response = client.DownloadString(url);
+            // Line breaks are stripped, so a trailing newline (LF or CRLF) in the version text
+            // does not break the comparison.
+            response = response.Replace("\r", string.Empty).Replace("\n", string.Empty);
 
-            // Any difference counts as an update, including an older remote version; a leftover
-            // "\r" from CRLF text also makes equal versions differ.
+            // Any difference counts as an update, including an older remote version.
             if (current_version != response)
             {
                 update_available = true;

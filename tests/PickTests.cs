@@ -12,6 +12,16 @@ namespace Scoreman.Tests
         public void PickedTeamFillsItsSide()
         {
             Start();
+            // Accept with no team matching the search picks nothing.
+            OnDialog<FormEditTeam>(dialog =>
+            {
+                Only<TextBox>(dialog).Text = "zzz";
+                ((Button)dialog.AcceptButton).PerformClick();
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+                ((Button)dialog.CancelButton).PerformClick();
+            });
+            Click(Find<Label>("sideALabel"), MouseButtons.Right);
+            Assert.Equal("Team A", Find<Label>("sideALabel").Text);
 
             var listed = Pick<FormEditTeam>("HAR");
             Click(Find<Label>("sideALabel"), MouseButtons.Right);
