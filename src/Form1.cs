@@ -170,6 +170,9 @@ namespace Scoreman
         void CreateReplayButton(string destFileName, Bitmap image)
         {
             FlowLayoutPanel replaysFlowPanel = (FlowLayoutPanel)this.Controls.Find("replaysFlowPanel", true).FirstOrDefault();
+            // With Replays off there is no panel, and the copied replay gets no button.
+            if (replaysFlowPanel == null)
+                return;
 
             Button replayButton = new Button();
             replayButton.Text = destFileName;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -96,6 +97,10 @@ namespace Scoreman
 
         protected override bool Accept()
         {
+            // The replay watcher follows this folder at once and at every start, and a folder that
+            // does not exist stops both.
+            if (!Directory.Exists(Controls.Find("ReplayPathTextBox", true)[0].Text))
+                return false;
             Func<string, bool> isChecked = name => ((CheckBox)Controls.Find(name + "CheckBox", true)[0]).Checked;
             settings.AutomaticOutput = isChecked("AutomaticOutput");
             settings.BGGCompatibility = isChecked("BGGCompatibility");

@@ -106,6 +106,16 @@ namespace Scoreman.Tests
             Find<Button>("settingsButton").PerformClick();
 
             Assert.Equal(before, File.ReadAllText("settings.json"));
+
+            // Nor does Accept with a replay folder that does not exist.
+            OnDialog<FormConfig>(dialog =>
+            {
+                dialog.Controls.Find("ReplayPathTextBox", true)[0].Text = "missing";
+                ((Button)dialog.AcceptButton).PerformClick();
+                ((Button)dialog.CancelButton).PerformClick();
+            });
+            Find<Button>("settingsButton").PerformClick();
+            Assert.Equal(before, File.ReadAllText("settings.json"));
         }
 
         [Fact]
