@@ -248,7 +248,8 @@ namespace Scoreman.Tests
             Assert.Equal(File.ReadAllBytes("clip.mkv"), File.ReadAllBytes("output/Replay.mkv"));
             Assert.Equal(Color.ForestGreen, replay.FlatAppearance.BorderColor);
 
-            // A later replay with the same third token, and one with fewer than three, get buttons too.
+            // A later replay with the same third token, and one with fewer than three, get buttons
+            // too.
             File.Copy("clip.mkv", "recordings/Replay 2026-12-14 10-00-00.mkv");
             WaitFor(() => replays.Controls.Count == 2);
             File.Copy("clip.mkv", "recordings/Replay_1.mkv");
