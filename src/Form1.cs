@@ -189,8 +189,8 @@ namespace Scoreman
                 File.Copy("input/replays/" + replayButton.Text, "output/Replay.mkv", true);
                 // Resetting every border first leaves only the last clicked button green. Every
                 // control in the panel is cast to Button.
-                foreach (Button replaybutton in replaysFlowPanel.Controls)
-                    replaybutton.FlatAppearance.BorderColor = Color.RoyalBlue;
+                foreach (Button button in replaysFlowPanel.Controls)
+                    button.FlatAppearance.BorderColor = Color.RoyalBlue;
                 replayButton.FlatAppearance.BorderColor = Color.ForestGreen;
             };
             replayButton.BackgroundImage = image;
@@ -402,14 +402,14 @@ namespace Scoreman
             // DeleteOutput also removes subfolders, so the custom folder is recreated on every
             // output. CreateDirectory does nothing if it already exists.
             Directory.CreateDirectory("output/custom");
-            foreach (string var in settings.CustomFields)
+            foreach (string field in settings.CustomFields)
             {
                 // Each custom field needs a TextBox named field + "CustomTextBox", e.g. field
                 // "caster" uses "casterCustomTextBox" and writes output/custom/caster.txt. A field
                 // with no box in the layout (Custom off, or added since it was built) is skipped.
-                TextBox textBox = (TextBox)this.Controls.Find(var + "CustomTextBox", true).FirstOrDefault();
+                TextBox textBox = (TextBox)this.Controls.Find(field + "CustomTextBox", true).FirstOrDefault();
                 if (textBox != null)
-                    OutputFiles.OutputText(textBox.Text, "output/custom/" + var + ".txt");
+                    OutputFiles.OutputText(textBox.Text, "output/custom/" + field + ".txt");
             }
             GreenOutputButton();
         }
@@ -463,11 +463,11 @@ namespace Scoreman
                 // i follows the foreach position, so the game0, game1 and later score labels match
                 // their entries in match.Series.
                 int i = 0;
-                foreach (var series in match.Series)
+                foreach (var game in match.Series)
                 {
-                    swap = series.ScoreA;
-                    series.ScoreA = series.ScoreB;
-                    series.ScoreB = swap;
+                    swap = game.ScoreA;
+                    game.ScoreA = game.ScoreB;
+                    game.ScoreB = swap;
                     ((Label)this.Controls.Find(String.Format("game{0}ScoreALabel", i), true).FirstOrDefault()).Text = match.Series[i].ScoreA.ToString();
                     ((Label)this.Controls.Find(String.Format("game{0}ScoreBLabel", i), true).FirstOrDefault()).Text = match.Series[i].ScoreB.ToString();
                     i++;
@@ -610,11 +610,11 @@ namespace Scoreman
         // Series hide/show
         void SeriesButton_Click(object sender, EventArgs e)
         {
-            FlowLayoutPanel FlowLayoutPanel = (FlowLayoutPanel)this.Controls.Find("seriesPanel", true).FirstOrDefault();
-            if (FlowLayoutPanel.Visible)
-                FlowLayoutPanel.Visible = false;
+            FlowLayoutPanel seriesPanel = (FlowLayoutPanel)this.Controls.Find("seriesPanel", true).FirstOrDefault();
+            if (seriesPanel.Visible)
+                seriesPanel.Visible = false;
             else
-                FlowLayoutPanel.Visible = true;
+                seriesPanel.Visible = true;
         }
 
         /// <summary>
@@ -816,9 +816,9 @@ namespace Scoreman
             Label commentatorALabel = (Label)this.Controls.Find("commentatorALabel", true).FirstOrDefault();
             commentatorALabel.MouseClick += new MouseEventHandler(EditPlayer);
             commentatorALabel.TextChanged += new EventHandler(OutputSelective);
-            Label commentaroBLabel = (Label)this.Controls.Find("commentatorBlabel", true).FirstOrDefault();
-            commentaroBLabel.MouseClick += new MouseEventHandler(EditPlayer);
-            commentaroBLabel.TextChanged += new EventHandler(OutputSelective);
+            Label commentatorBLabel = (Label)this.Controls.Find("commentatorBLabel", true).FirstOrDefault();
+            commentatorBLabel.MouseClick += new MouseEventHandler(EditPlayer);
+            commentatorBLabel.TextChanged += new EventHandler(OutputSelective);
         }
 
         // Edit character popup
