@@ -211,7 +211,7 @@ namespace Scoreman
                 // continues.
                 if (updater.CheckVersion(settings.UpdateUrl, version).Item1)
                 {
-                    titleLabel.Text = "Scoreman" + " (Build 7)" + " New Build Available";
+                    titleLabel.Text = "Scoreman" + " (" + version + ")" + " New Build Available";
                 }
             }
             catch { }
@@ -626,11 +626,11 @@ namespace Scoreman
         {
             // Remove controls
             List<Control> panels = new List<Control>();
-            panels.Add((Panel)this.Controls.Find("matchPanel", true).FirstOrDefault());
-            panels.Add((FlowLayoutPanel)this.Controls.Find("seriesPanel", true).FirstOrDefault());
-            panels.Add((FlowLayoutPanel)this.Controls.Find("modulePanel", true).FirstOrDefault());
-            panels.Add((PictureBox)this.Controls.Find("characterAPictureBox", true).FirstOrDefault());
-            panels.Add((PictureBox)this.Controls.Find("characterBPictureBox", true).FirstOrDefault());
+            panels.Add(this.Controls.Find("matchPanel", true).FirstOrDefault());
+            panels.Add(this.Controls.Find("seriesPanel", true).FirstOrDefault());
+            panels.Add(this.Controls.Find("modulePanel", true).FirstOrDefault());
+            panels.Add(this.Controls.Find("characterAPictureBox", true).FirstOrDefault());
+            panels.Add(this.Controls.Find("characterBPictureBox", true).FirstOrDefault());
             foreach (Control panel in panels)
             {
                 if (panel != null)
@@ -658,7 +658,7 @@ namespace Scoreman
             modulePanel.Location = new Point(0, 128);
             Controls.Add(modulePanel);
 
-            /// Add command handlers
+            // Add command handlers
             AddMatchScoreboardHandlers();
             Label sideALabel = (Label)this.Controls.Find("sideALabel", true).FirstOrDefault();
             Label sideBLabel = (Label)this.Controls.Find("sideBLabel", true).FirstOrDefault();
@@ -749,7 +749,7 @@ namespace Scoreman
         // Add event handlers for map scoreboard
         void AddMapScoreboardHandlers()
         {
-            Control mapLabel = (Label)this.Controls.Find("mapLabel", true).FirstOrDefault();
+            Label mapLabel = (Label)this.Controls.Find("mapLabel", true).FirstOrDefault();
             PictureBox mapPictureBox = (PictureBox)this.Controls.Find("mapPictureBox", true).FirstOrDefault();
             mapLabel.MouseClick += new MouseEventHandler(EditMap);
             mapLabel.TextChanged += new EventHandler(OutputSelective);
