@@ -15,9 +15,9 @@ namespace Scoreman
         /// </summary>
         private static Settings settings = new Settings();
 
-        public static Panel Create(Settings settingsList)
+        public static Panel Create(Settings newSettings)
         {
-            settings = settingsList;
+            settings = newSettings;
 
             var matchPanel = new Panel();
             matchPanel.Name = "matchPanel";

@@ -13,11 +13,11 @@ namespace Scoreman
     {
         static Settings settings = new Settings();
 
-        public static FlowLayoutPanel Create(Settings settingsList)
+        public static FlowLayoutPanel Create(Settings newSettings)
         {
             // This must be set before the builders run, because GenerateCustomFieldsPanel reads
             // settings.CustomFields.
-            settings = settingsList;
+            settings = newSettings;
 
             FlowLayoutPanel modulePanel = new FlowLayoutPanel();
             modulePanel.Name = "modulePanel";
@@ -26,7 +26,7 @@ namespace Scoreman
             modulePanel.Height = 10;
             modulePanel.FlowDirection = FlowDirection.TopDown;
 
-            // Create panels. Pn.width = 548
+            // Create panels, each 548 wide
 
             int i = 0;
 
@@ -34,36 +34,36 @@ namespace Scoreman
             // alternates with no gaps when some sections are disabled.
             if (settings.GamePack.MapEnabled && settings.PreviewEnabled)
             {
-                Panel p1 = GeneratePreviewPanel("previewPanel", i);
-                modulePanel.Controls.Add(p1);
+                Panel previewPanel = GeneratePreviewPanel("previewPanel", i);
+                modulePanel.Controls.Add(previewPanel);
                 i++;
             }
 
             if (settings.GamePack.RosterEnabled && settings.RosterEnabled)
             {
-                Panel p2 = GenerateRostersPanel("rostersPanel", i);
-                modulePanel.Controls.Add(p2);
+                Panel rostersPanel = GenerateRostersPanel("rostersPanel", i);
+                modulePanel.Controls.Add(rostersPanel);
                 i++;
             }
 
             if (settings.CommentatorsEnabled)
             {
-                Panel p3 = GenerateCommentatorsPanel("commentatorsPanel", i);
-                modulePanel.Controls.Add(p3);
+                Panel commentatorsPanel = GenerateCommentatorsPanel("commentatorsPanel", i);
+                modulePanel.Controls.Add(commentatorsPanel);
                 i++;
             }
 
             if (settings.CustomTextEnabled)
             {
-                Panel p4 = GenerateCustomFieldsPanel("customFieldsPanel", i);
-                modulePanel.Controls.Add(p4);
+                Panel customFieldsPanel = GenerateCustomFieldsPanel("customFieldsPanel", i);
+                modulePanel.Controls.Add(customFieldsPanel);
                 i++;
             }
             // Replays is added last, so it always sits at the bottom of the top-down flow.
             if (settings.ReplaysEnabled)
             {
-                Panel p4 = GenerateReplaysPanel("replaysPanel", i);
-                modulePanel.Controls.Add(p4);
+                Panel replaysPanel = GenerateReplaysPanel("replaysPanel", i);
+                modulePanel.Controls.Add(replaysPanel);
                 i++;
             }
             return modulePanel;
@@ -80,14 +80,14 @@ namespace Scoreman
             subPanel.Size = new Size(388, 29);
             subPanel.BackColor = Color.FromArgb(31, 30, 31);
 
-            Label nameLabel = GenerateCommentatorLabel("commentatorALabel", "🎙 Commentator A");
-            nameLabel.Location = new Point(10, 3);
-            subPanel.Controls.Add(nameLabel);
+            Label labelA = GenerateCommentatorLabel("commentatorALabel", "🎙 Commentator A");
+            labelA.Location = new Point(10, 3);
+            subPanel.Controls.Add(labelA);
 
             Label labelB = GenerateCommentatorLabel("commentatorBLabel", "🎙 Commentator B");
             // Adding 20 to the first label's 174 width puts the second label at x = 194, leaving a
             // 10-pixel gap after the first label's 10-pixel margin.
-            labelB.Location = new Point(20 + nameLabel.Width, 3);
+            labelB.Location = new Point(20 + labelA.Width, 3);
             subPanel.Controls.Add(labelB);
 
             // The toggle button is moved again here to the panel's right edge, using the button's
@@ -123,12 +123,12 @@ namespace Scoreman
             Panel panel = GenerateModulePanel(name, "Replays", order);
             panel.Height = 110;
 
-            FlowLayoutPanel replaySettingsPanel = new FlowLayoutPanel();
-            replaySettingsPanel.Name = "replaysFlowPanel";
-            replaySettingsPanel.Size = new Size(537, 91);
-            replaySettingsPanel.Location = new Point(6, 25);
+            FlowLayoutPanel replaysFlowPanel = new FlowLayoutPanel();
+            replaysFlowPanel.Name = "replaysFlowPanel";
+            replaysFlowPanel.Size = new Size(537, 91);
+            replaysFlowPanel.Location = new Point(6, 25);
 
-            panel.Controls.Add(replaySettingsPanel);
+            panel.Controls.Add(replaysFlowPanel);
 
             return panel;
         }
@@ -214,8 +214,8 @@ namespace Scoreman
 
             // This rounds up to full rows of three: 4 fields gives (4 + 2) / 3 = 2 rows, so 20 +
             // 70 = 90; no fields gives 20.
-            int CHeight = 20 + 35 * ((settings.CustomFields.Count + ((3 - 1))) / 3);
-            customFlowLayoutPanel.Size = new Size(528, CHeight);
+            int customHeight = 20 + 35 * ((settings.CustomFields.Count + (3 - 1)) / 3);
+            customFlowLayoutPanel.Size = new Size(528, customHeight);
             customFlowLayoutPanel.Location = new Point(10, 20);
             // The outer panel is always 10 pixels taller than the inner flow area, which starts at
             // y = 20, so that area's bottom 10 pixels fall outside the panel.
@@ -303,15 +303,15 @@ namespace Scoreman
         {
             // Minimize of maximize panel when header is clicked
             Button button = (Button)sender;
-            Panel ModulePanel = (Panel)button.Parent;
+            Panel modulePanel = (Panel)button.Parent;
 
             // Anything taller than the collapsed 24 counts as expanded. The current height is saved
             // in the button's Tag so the expand branch can restore it.
-            if (ModulePanel.Height > 24)
+            if (modulePanel.Height > 24)
             {
-                button.Tag = ModulePanel.Height.ToString();
-                ModulePanel.Height = 24;
-                foreach (Control control in ModulePanel.Controls)
+                button.Tag = modulePanel.Height.ToString();
+                modulePanel.Height = 24;
+                foreach (Control control in modulePanel.Controls)
                 {
                     control.Visible = false;
                     // The button is shown again after each hide, so the header stays visible
@@ -322,8 +322,8 @@ namespace Scoreman
             else
             {
                 // Tag holds the saved height from the collapse branch; Int16 caps it at 32767.
-                ModulePanel.Height = Convert.ToInt16(button.Tag);
-                foreach (Control control in ModulePanel.Controls)
+                modulePanel.Height = Convert.ToInt16(button.Tag);
+                foreach (Control control in modulePanel.Controls)
                 {
                     control.Visible = true;
                 }

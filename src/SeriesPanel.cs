@@ -13,9 +13,9 @@ namespace Scoreman
         /// </summary>
         private static Settings settings = new Settings();
 
-        public static FlowLayoutPanel Create(Settings settingsList)
+        public static FlowLayoutPanel Create(Settings newSettings)
         {
-            settings = settingsList;
+            settings = newSettings;
 
             var seriesPanel = new FlowLayoutPanel();
             seriesPanel.Name = "seriesPanel";
