@@ -109,13 +109,13 @@ namespace Scoreman
 
         #region Form
 
-        private void Form1_MouseDown(object sender, MouseEventArgs e)
+        private void FormEditTeam_MouseDown(object sender, MouseEventArgs e)
         {
             mouseDown = true;
             lastLocation = e.Location;
         }
 
-        private void Form1_MouseMove(object sender, MouseEventArgs e)
+        private void FormEditTeam_MouseMove(object sender, MouseEventArgs e)
         {
             if (mouseDown)
             {
@@ -128,7 +128,7 @@ namespace Scoreman
             }
         }
 
-        private void Form1_MouseUp(object sender, MouseEventArgs e)
+        private void FormEditTeam_MouseUp(object sender, MouseEventArgs e)
         {
             mouseDown = false;
         }
@@ -234,9 +234,9 @@ namespace Scoreman
             this.panel3.Name = "panel3";
             this.panel3.Size = new Size(353, 27);
             this.panel3.TabIndex = 35;
-            this.panel3.MouseDown += new MouseEventHandler(this.Form1_MouseDown);
-            this.panel3.MouseMove += new MouseEventHandler(this.Form1_MouseMove);
-            this.panel3.MouseUp += new MouseEventHandler(this.Form1_MouseUp);
+            this.panel3.MouseDown += new MouseEventHandler(this.FormEditTeam_MouseDown);
+            this.panel3.MouseMove += new MouseEventHandler(this.FormEditTeam_MouseMove);
+            this.panel3.MouseUp += new MouseEventHandler(this.FormEditTeam_MouseUp);
             // 
             // titleLabel
             // 
@@ -277,9 +277,9 @@ namespace Scoreman
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "FormEditTeam";
-            this.MouseDown += new MouseEventHandler(this.Form1_MouseDown);
-            this.MouseMove += new MouseEventHandler(this.Form1_MouseMove);
-            this.MouseUp += new MouseEventHandler(this.Form1_MouseUp);
+            this.MouseDown += new MouseEventHandler(this.FormEditTeam_MouseDown);
+            this.MouseMove += new MouseEventHandler(this.FormEditTeam_MouseMove);
+            this.MouseUp += new MouseEventHandler(this.FormEditTeam_MouseUp);
             ((System.ComponentModel.ISupportInitialize)(this.teamLogoPictureBox)).EndInit();
             this.panel3.ResumeLayout(false);
             this.panel3.PerformLayout();
